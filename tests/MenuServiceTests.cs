@@ -79,6 +79,7 @@ namespace Evrerel.Tests
             Assert.Empty(roots[1].Children);
             var nodes = roots.Concat(roots[0].Children).ToList();
             Assert.All(nodes, m => Assert.Equal(1, m.Permission));
+            Assert.All(nodes, m => Assert.Equal("catalog-" + m.Id, m.SystemCatalogId));
         }
 
         [Fact]
@@ -97,6 +98,50 @@ namespace Evrerel.Tests
             Assert.Equal(1, _permissions.ResetCount);
             var withoutClearable = new MenuService(_dbContext, new GrantPermissionService(), new MemoryCacheFactory());
             Assert.Throws<InvalidCastException>(() => withoutClearable.ResetCache());
+        }
+
+        [Fact]
+        public void ClearCaches_RebuildsOnlyTheNamedUsersInEveryCatalog()
+        {
+            var catalogs = new[] { "sys", "rpt" };
+            foreach (var catalogId in catalogs)
+            {
+                _dbContext.TopMenus.Add(new TopMenu { Id = "top-" + catalogId, Code = catalogId, SystemCatalogId = catalogId, IsLeaf = true });
+                _dbContext.LeftMenus.AddRange(Left(catalogId + "1", catalogId, null, 1, true), Left(catalogId + "2", catalogId, null, 2, true));
+                Grant("u1", catalogId + "1");
+                Grant("u2", catalogId + "1");
+            }
+            _dbContext.SaveChanges();
+            foreach (var userId in new[] { "u1", "u2" })
+            {
+                _menuService.GetTopMenus(userId);
+                foreach (var catalogId in catalogs)
+                {
+                    _menuService.GetLeftMenus(catalogId, userId, null);
+                }
+            }
+            _dbContext.TopMenus.Add(new TopMenu { Id = "top-new", Code = "new", IsLeaf = true });
+            foreach (var catalogId in catalogs)
+            {
+                _dbContext.LeftMenus.Add(Left(catalogId + "3", catalogId, null, 3, true));
+                foreach (var userId in new[] { "u1", "u2" })
+                {
+                    Grant(userId, catalogId + "2");
+                    Grant(userId, catalogId + "3");
+                }
+            }
+            _dbContext.SaveChanges();
+
+            _menuService.ClearCaches("u1");
+
+            Assert.Equal(new[] { "u1" }, _permissions.ClearedKeys);
+            Assert.Equal(3, _menuService.GetTopMenus("u1").Count);
+            Assert.Equal(2, _menuService.GetTopMenus("u2").Count);
+            foreach (var catalogId in catalogs)
+            {
+                Assert.Equal(3, _menuService.GetLeftMenus(catalogId, "u1", null).Count());
+                Assert.Single(_menuService.GetLeftMenus(catalogId, "u2", null));
+            }
         }
     }
 }

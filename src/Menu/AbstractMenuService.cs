@@ -78,6 +78,7 @@ namespace Evrerel.Menu
                         Icon = menu.Icon,
                         Path = menu.Path,
                         PageIndex = menu.PageIndex,
+                        SystemCatalogId = menu.SystemCatalogId,
                         Permission = menu.Permission,
                         IsLeaf = menu.IsLeaf,
                         IsActive = false,
@@ -204,17 +205,19 @@ namespace Evrerel.Menu
 
         /// <summary>
         /// Each key is treated as a user ID. The same keys are passed on to the permission service
-        /// first.
+        /// first. A user's left menus are removed in every catalog that the top menus name.
         /// </summary>
         public void ClearCaches(params string[] keys)
         {
             ((ICacheClearable)_userPermission).ClearCaches(keys);
             if (keys.Length > 0)
             {
+                var catalogIds = (GetAllTopMenus() ?? new List<TopMenu>()).Select(m => m.SystemCatalogId).Distinct().ToList();
                 foreach (var userId in keys)
                 {
                     _cache.Remove($"TopMenus.{userId}");
-                    _cache.Remove($"LeftMenus.{userId}");
+                    foreach (var catalogId in catalogIds)
+                        _cache.Remove($"LeftMenus.{catalogId}.{userId}");
                 }
             }
         }
