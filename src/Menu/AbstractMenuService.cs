@@ -59,13 +59,13 @@ namespace Evrerel.Menu
             var result = getMenus();
 
             // Only children are pruned here. An empty top-level branch stays in the result.
-            result.ForEach(item => { getAuth(item); });
+            result.ForEach(item => { pruneEmptyBranches(item); });
             return result;
 
 
 
             // Recursively builds the children of parentId, ordered by PageIndex. Each node gets a
-            // non-null Children list, which getAuth relies on.
+            // non-null Children list, which pruneEmptyBranches relies on.
             List<MenuView> getMenus(string parentId = null)
             {
                 return lookup[parentId]
@@ -92,14 +92,14 @@ namespace Evrerel.Menu
 
             // Removes descendant branches that have no children left. The recursion runs first, so
             // a branch emptied by its own pruning is removed as well.
-            void getAuth(MenuView item)
+            void pruneEmptyBranches(MenuView item)
             {
                 if (item.IsLeaf) return;
                 // Walks backwards so that RemoveAt does not shift the indexes still to be visited.
                 for (int i = item.Children.Count - 1; i >= 0; i--)
                 {
                     var child = item.Children[i];
-                    getAuth(child);
+                    pruneEmptyBranches(child);
 
                     if (!child.IsLeaf && (child.Children == null || child.Children.Count == 0))
                     {
@@ -122,8 +122,8 @@ namespace Evrerel.Menu
 
                 // Only leaves are checked, and a leaf with Permission 0 is dropped. Branches get 0
                 // and are kept for now. A branch whose leaves were all dropped is removed later by
-                // getAuth and RemoveAll. For example, menu A with one leaf at 0 disappears
-                // entirely.
+                // pruneEmptyBranches and RemoveAll. For example, menu A with one leaf at 0
+                // disappears entirely.
                 return menus.ToList().Select(s => new MenuView(s)
                 {
                     Permission = s.IsLeaf ? _userPermission.GetPagePermission(systemCatalogId, userId, s.Code) : 0
@@ -134,7 +134,7 @@ namespace Evrerel.Menu
 
             var result = getMenus();
 
-            result.ForEach(item => { getAuth(item); });
+            result.ForEach(item => { pruneEmptyBranches(item); });
             // Unlike the top menus, roots are pruned too. A non-leaf root with no remaining
             // children is dropped, while leaf roots stay.
             result.RemoveAll(item =>
@@ -177,13 +177,13 @@ namespace Evrerel.Menu
 
             // Same bottom-up pruning as in GetTopMenus, walking backwards so that removals do not
             // skip entries.
-            void getAuth(MenuView item)
+            void pruneEmptyBranches(MenuView item)
             {
                 if (item.IsLeaf) return;
                 for (int i = item.Children.Count - 1; i >= 0; i--)
                 {
                     var child = item.Children[i];
-                    getAuth(child);
+                    pruneEmptyBranches(child);
 
                     if (!child.IsLeaf && (child.Children == null || child.Children.Count == 0))
                     {
