@@ -26,12 +26,12 @@ namespace Evrerel.Menu
         /// </summary>
         protected abstract IList<TopMenu> GetAllTopMenus();
 
-        public AbstractMenuService(IUserPermissionService userPermissionService, ICacheFactory memoryCache)
+        public AbstractMenuService(IUserPermissionService userPermissionService, ICacheFactory cacheFactory)
         {
             _userPermission = userPermissionService;
             // Every entry of this service lives in the cache named "Menu", which ResetCache clears
             // as a whole.
-            _cache = memoryCache.GetCache("Menu");
+            _cache = cacheFactory.GetCache("Menu");
         }
         
         public IList<MenuView> GetTopMenus(string userId)
