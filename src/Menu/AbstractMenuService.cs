@@ -46,7 +46,7 @@ namespace Evrerel.Menu
                     return new List<MenuView>();
 
                 // TopMenu rows always get Permission 1, so this filter keeps every row.
-                return menus.ToList().Select(s => new MenuView(s) { Permission = 1 })
+                return menus.Select(s => new MenuView(s) { Permission = 1 })
                     .Where(f => !f.IsLeaf || (f.IsLeaf && f.Permission > 0)).ToList();
             });
 
@@ -124,7 +124,7 @@ namespace Evrerel.Menu
                 // and are kept for now. A branch whose leaves were all dropped is removed later by
                 // pruneEmptyBranches and RemoveAll. For example, menu A with one leaf at 0
                 // disappears entirely.
-                return menus.ToList().Select(s => new MenuView(s)
+                return menus.Select(s => new MenuView(s)
                 {
                     Permission = s.IsLeaf ? _userPermission.GetPagePermission(systemCatalogId, userId, s.Code) : 0
                 }).Where(f => !f.IsLeaf || f.IsLeaf && f.Permission > 0).ToList();
